@@ -101,7 +101,7 @@ public class GameController : MonoBehaviour {
                 newtextLine.GetComponent<WordsLineController>().Speed = 200 - timeRespaun * 35;
                 yield return new WaitForSeconds(timeRespaun * 0.25f);
             }
-        timeBetween = Mathf.Clamp(timeRespaun -0.05f,0.25f,timeBetween);
+        timeRespaun = Mathf.Clamp(timeRespaun -0.05f,0.25f,timeBetween);
         yield return new WaitForSeconds(timeRespaun * 0.1f);
     }
     }

@@ -177,6 +177,18 @@ public class GameTests : SceneTest
     }
 
     [Fact]
+    public void EachWaveRisesFasterAndANewGameStartsAgain()
+    {
+        Launch();
+        Do("click Play", "wait 15");
+        WordsLineController[] rows = Scene.Rows();
+        Assert.True(rows.Last().Speed > rows.First().Speed);
+
+        Do("click Back", "click Play", "wait 1");
+        Assert.Equal(rows.First().Speed, Scene.Rows().Single().Speed);
+    }
+
+    [Fact]
     public void UnknownCommandsChangeNothing()
     {
         Launch();
