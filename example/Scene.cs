@@ -97,7 +97,7 @@ public class Scene
     public static WordsLineController[] Rows() => Object.FindObjectsOfType<WordsLineController>()
         .OrderByDescending(row => ((RectTransform)row.transform).anchoredPosition.y).ToArray();
 
-    static Button Letter(WordsLineController row, int index) => row.transform.FindChild("Button" + index).GetComponent<Button>();
+    public static Button Letter(WordsLineController row, int index) => row.transform.FindChild("Button" + index).GetComponent<Button>();
 
     public void Run(float seconds)
     {

@@ -148,7 +148,7 @@ public static class GetWords
     /// One alphabet per language, in the same order as NumdLanguage. Letter filler for rows is
     /// taken from here, never from the word lists.
     /// </summary>
-    static string[] ABC = { "abcdefghijklmnopqrstuvwxyz", "абвгдеєжзтіїйклмнопрстуфчцчшщьюя", "абвгдеёжзийклмнопрстуфхцчшщъыьэюя" };
+    static string[] ABC = { "abcdefghijklmnopqrstuvwxyz", "абвгдеєжзиіїйклмнопрстуфхцчшщьюя", "абвгдеёжзийклмнопрстуфхцчшщъыьэюя" };
             
     /// <summary>
     /// Step used by GetLetter(index). It is set on every GetWord call, so the letters depend on the

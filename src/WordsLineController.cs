@@ -55,13 +55,16 @@ public class WordsLineController : MonoBehaviour
     {
         if ((myposition.anchoredPosition.y > 400f)&&(!isDead))
         {
-            isDead = true;
             Missed();
         }
         myposition.anchoredPosition = new Vector2(myposition.anchoredPosition.x, myposition.anchoredPosition.y + Speed * Time.deltaTime*2);
     }
     private void Succses()
     {
+        // A row counts once, though it stays 0.2 s before it is destroyed.
+        if (isDead)
+            return;
+        isDead = true;
         AudioControler.instance.PlaySound("clickTrue");
         var pos = wordLength % 2 == 0 ? 27 : 0;
         backgroundImage.rectTransform.anchoredPosition = new Vector2(backgroundImage.rectTransform.anchoredPosition.x - pos + 79f *(pozition + wordLength/2), backgroundImage.rectTransform.anchoredPosition.y);
@@ -72,6 +75,9 @@ public class WordsLineController : MonoBehaviour
     }
     private void Missed()
     {
+        if (isDead)
+            return;
+        isDead = true;
         AudioControler.instance.PlaySound("clickFalse");
         backgroundImage.rectTransform.anchoredPosition = new Vector2(0f, backgroundImage.rectTransform.anchoredPosition.y);
         backgroundImage.transform.localScale = new Vector3(0.1f * countButtons, 1f, 1f);

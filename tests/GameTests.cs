@@ -56,6 +56,17 @@ public class GameTests : SceneTest
         Do("click 1 " + WordLetter(1));
         Assert.Equal(("1", "3"), (scene.game.score.text, Lives));
         Assert.DoesNotContain(row, Scene.Rows());
+
+        // Tapped twice just before the top: the row still counts once, in the 0.2 s before it goes.
+        Do("wait 1");
+        row = Scene.Rows()[0];
+        while (Height(row) <= 396)
+            scene.Run(Scene.FrameTime);
+        var letter = Scene.Letter(row, WordLetter(1) - 1);
+        letter.onClick.Invoke();
+        letter.onClick.Invoke();
+        scene.Run(Scene.Settle);
+        Assert.Equal(("2", "3"), (scene.game.score.text, Lives));
     }
 
     [Fact]
