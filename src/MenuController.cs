@@ -15,34 +15,34 @@ public class MenuController : MonoBehaviour {
     public void StartGames()
     {
         GetComponent<MusicControler>().PlayRandSound();
-        StartCoroutine(AnimateBannerByY(mainMenuButtons, 0, -1000));
-        StartCoroutine(AnimateBannerByY(mainGames, 1000, 0));
+        StartCoroutine(AnimateBannerByX(mainMenuButtons, 0, -1000));
+        StartCoroutine(AnimateBannerByX(mainGames, 1000, 0));
         GetComponent<GameController>().StartGame();
     }
 
     public void StopGames()
     {
         GetComponent<GameController>().StopGame();
-        StartCoroutine(AnimateBannerByY(mainGames, 0, 1000));
+        StartCoroutine(AnimateBannerByX(mainGames, 0, 1000));
 
         // Lives above zero mean the player left mid-game, so the menu returns. Otherwise the
         // game-over panel and its clip play.
         if (int.Parse(GetComponent<GameController>().lifeCount.text)>0)
         {
-            StartCoroutine(AnimateBannerByY(mainMenuButtons, -1000, 0));
+            StartCoroutine(AnimateBannerByX(mainMenuButtons, -1000, 0));
             GetComponent<MusicControler>().PlayMenuSound();
         }
         else
         {
             GetComponent<MusicControler>().PlayOneSound();
-            StartCoroutine(AnimateBannerByY(gameOverPanel, 1000, 0));
+            StartCoroutine(AnimateBannerByX(gameOverPanel, 1000, 0));
         }
     }
 
     public void MainMenuActive()
     {
-        StartCoroutine(AnimateBannerByY(gameOverPanel, 0, 1000));
-        StartCoroutine(AnimateBannerByY(mainMenuButtons, -1000, 0));
+        StartCoroutine(AnimateBannerByX(gameOverPanel, 0, 1000));
+        StartCoroutine(AnimateBannerByX(mainMenuButtons, -1000, 0));
         GetComponent<MusicControler>().PlayMenuSound();
     }
 
@@ -50,13 +50,13 @@ public class MenuController : MonoBehaviour {
     {
         if (status == true)
         {
-            StartCoroutine(AnimateBannerByY(mainMenuButtons, 0, -1000));
-            StartCoroutine(AnimateBannerByX(settingPanel, -1250, 0));
+            StartCoroutine(AnimateBannerByX(mainMenuButtons, 0, -1000));
+            StartCoroutine(AnimateBannerByY(settingPanel, -1250, 0));
         }
         else
         {
-            StartCoroutine(AnimateBannerByX(settingPanel, 0, -1250));
-            StartCoroutine(AnimateBannerByY(mainMenuButtons, -1000, 0));
+            StartCoroutine(AnimateBannerByY(settingPanel, 0, -1250));
+            StartCoroutine(AnimateBannerByX(mainMenuButtons, -1000, 0));
         }
     }
 
@@ -64,8 +64,8 @@ public class MenuController : MonoBehaviour {
     {
         // Cycles 0, 1, 2, 0. The old image slides out before the index changes.
         int result = GetWords.NumdLanguage == 2 ? 0 : GetWords.NumdLanguage + 1;
-        StartCoroutine(AnimateBannerByY(imageLanguage[GetWords.NumdLanguage], 0, -1000));
-        StartCoroutine(AnimateBannerByY(imageLanguage[result], 1000, 0));
+        StartCoroutine(AnimateBannerByX(imageLanguage[GetWords.NumdLanguage], 0, -1000));
+        StartCoroutine(AnimateBannerByX(imageLanguage[result], 1000, 0));
         GetWords.NumdLanguage = result;
         PlayerPrefs.SetInt("NumdLanguage", GetWords.NumdLanguage);
         PlayerPrefs.Save();
@@ -83,20 +83,20 @@ public class MenuController : MonoBehaviour {
         if (soundImage[0].anchoredPosition.x ==0)
         {
 
-            StartCoroutine(AnimateBannerByY(soundImage[0], 0, -1000));
-            StartCoroutine(AnimateBannerByY(soundImage[1], 1000, 0));
+            StartCoroutine(AnimateBannerByX(soundImage[0], 0, -1000));
+            StartCoroutine(AnimateBannerByX(soundImage[1], 1000, 0));
         }
         else
         {
-            StartCoroutine(AnimateBannerByY(soundImage[1], 0, -1000));
-            StartCoroutine(AnimateBannerByY(soundImage[0], 1000, 0));
+            StartCoroutine(AnimateBannerByX(soundImage[1], 0, -1000));
+            StartCoroutine(AnimateBannerByX(soundImage[0], 1000, 0));
         }
     }
 
     public void Exit()
     {
-        StartCoroutine(AnimateBannerByY(mainMenuButtons, 0, -1000));
-        StartCoroutine(AnimateBannerByX(exitPanel, 1250, 0));
+        StartCoroutine(AnimateBannerByX(mainMenuButtons, 0, -1000));
+        StartCoroutine(AnimateBannerByY(exitPanel, 1250, 0));
     }
 
     public void ExitYes()
@@ -106,8 +106,8 @@ public class MenuController : MonoBehaviour {
 
     public void ExitNo()
     {
-        StartCoroutine(AnimateBannerByX(exitPanel, 0, 1250));
-        StartCoroutine(AnimateBannerByY(mainMenuButtons, -1000, 0));
+        StartCoroutine(AnimateBannerByY(exitPanel, 0, 1250));
+        StartCoroutine(AnimateBannerByX(mainMenuButtons, -1000, 0));
     }
 
     void Start ()
@@ -121,13 +121,13 @@ public class MenuController : MonoBehaviour {
             // ChangeSound.
             if (volume == 0)
             {
-                StartCoroutine(AnimateBannerByY(soundImage[0], 0, -1000));
-                StartCoroutine(AnimateBannerByY(soundImage[1], 1000, 0));
+                StartCoroutine(AnimateBannerByX(soundImage[0], 0, -1000));
+                StartCoroutine(AnimateBannerByX(soundImage[1], 1000, 0));
             }
             else
             {
-                StartCoroutine(AnimateBannerByY(soundImage[1], 0, -1000));
-                StartCoroutine(AnimateBannerByY(soundImage[0], 1000, 0));
+                StartCoroutine(AnimateBannerByX(soundImage[1], 0, -1000));
+                StartCoroutine(AnimateBannerByX(soundImage[0], 1000, 0));
             }
         }
 
@@ -156,7 +156,7 @@ public class MenuController : MonoBehaviour {
     /// Moves the anchored x position and keeps y. At speed 3 the slide takes about a third of a
     /// second.
     /// </summary>
-    IEnumerator AnimateBannerByY(RectTransform banner, int from, int to)
+    IEnumerator AnimateBannerByX(RectTransform banner, int from, int to)
     {
         float speed = 3;
         float animatePercent = 0;
@@ -174,7 +174,7 @@ public class MenuController : MonoBehaviour {
     /// <summary>
     /// Moves the anchored y position and keeps x.
     /// </summary>
-    IEnumerator AnimateBannerByX(RectTransform banner, int from, int to)
+    IEnumerator AnimateBannerByY(RectTransform banner, int from, int to)
     {
         float speed = 3;
         float animatePercent = 0;
